@@ -49,8 +49,12 @@ namespace UnityEngine {
 		}
 
 		public static void Release() {
+			SetPhase(TouchPhase.Ended);
+		}
+
+		static void SetPhase(TouchPhase phase) {
 			for (int i = 0; i < Input.TouchList.Count; i++)
-				Input.TouchList[i] = new Touch { phase = TouchPhase.Ended, position = Input.TouchList[i].position };
+				Input.TouchList[i] = new Touch { phase = phase, position = Input.TouchList[i].position };
 		}
 
 		public static void Click(float x, float y) {
@@ -81,8 +85,7 @@ namespace UnityEngine {
 			Input.Keys.Clear();
 			ClickAt = null;
 			Input.TouchList.RemoveAll(t => t.phase == TouchPhase.Ended);
-			for (int i = 0; i < Input.TouchList.Count; i++)
-				Input.TouchList[i] = new Touch { phase = TouchPhase.Stationary, position = Input.TouchList[i].position };
+			SetPhase(TouchPhase.Stationary);
 			if (PendingLevel >= 0)
 				Load(PendingLevel);
 		}
