@@ -124,6 +124,8 @@ public static class Program {
 		GameObject car = Solid("bodyMain", 0, 0, 0, "Player");
 		car.AddComponent<ObjectToMissionControl>();
 		car.AddComponent<PlayerDamage>().Sound = sound;
+		// The mission control updates after the car, which reports to it, and before the zones.
+		GameObject mainObject = new GameObject("_Main");
 
 		GameObject[] checkpoints = {
 			Zone("Checkpoint1", 0, 150, 1, 1, 1, "Go on to the harbour", red, green),
@@ -163,8 +165,7 @@ public static class Program {
 		button.renderer.sharedMaterial = new Material { name = "Button", color = new Color(0.5f, 0.5f, 0.5f, 1) };
 		button.AddComponent<TouchControl>().Sound = sound;
 
-		// Built last, so the mission control updates after the objects that report to it.
-		MissionControl main = new GameObject("_Main").AddComponent<MissionControl>();
+		MissionControl main = mainObject.AddComponent<MissionControl>();
 		main.Sound = sound;
 		main.MissionRequiredValue = 2;
 		main.MissionAllowedNegativeValue = 2;

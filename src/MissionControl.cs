@@ -69,6 +69,8 @@ public class MissionControl : MonoBehaviour {
 		
 	private bool paused = false;
 	
+	bool IsFailing = false;
+	
 	public Camera MainCamera;
 	public Texture2D texture;
 
@@ -318,6 +320,8 @@ public class MissionControl : MonoBehaviour {
 	IEnumerator FailLevelDelay(float delay) {
 		Debug.Log("Fail Wait")	;     
       	yield return new WaitForSeconds(delay);
+		// A finish, replay or quit during the wait stands.
+		if (MissionStatus != 0) yield break;
 		
 		Debug.Log("Fail Now")	;     
 		
@@ -330,16 +334,22 @@ public class MissionControl : MonoBehaviour {
 
 	/// <summary>
 	/// The fail message shows at once while the menu appears after two seconds. MissionStatus stays
-	/// 0 during that wait, so a second FailLevel can start another delay.
+	/// 0 during that wait, so a later FailLevel only sets the message again.
 	/// </summary>
 	public void FailLevel(String Description){
 		if (MissionStatus != 0) return;
 	
-		StartCoroutine(FailLevelDelay(2.0f));
+		if (!IsFailing) StartCoroutine(FailLevelDelay(2.0f));
+		IsFailing = true;
 				
 		MissionDescription = Description;
 		
 		MessageTime = GameTime+10;
+	}
+	
+	public void ShowMessage(String Text){
+		MissionDescription = Text;
+		MessageTime = GameTime+(1+(int)Text.Length / 20);
 	}
 	
 	public void AddValue(int Value){

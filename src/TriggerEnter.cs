@@ -81,8 +81,8 @@ public class TriggerEnter : MonoBehaviour
 				}
 				else if (a > 135 && maingo != null)
 				{
-					// Facing roughly backwards renames the _Main object rather than failing.
-					maingo.name = "Turn around";
+					// Facing roughly backwards shows a message rather than failing.
+					maingo.GetComponent<MissionControl>().ShowMessage("Turn around");
 				}
 			}
 			else
