@@ -248,7 +248,7 @@ public class MissionControl : MonoBehaviour {
 		Debug.Log ("DISPLAY TEXT Checkpoint "+i+"/"+Checkpoints.Length);
 				
 		// Message time grows with text length: a 45-character text shows for 2 + 3 = 5 seconds.
-		MessageTime = GameTime+2+((int)Text.Length / 15);
+		MessageTime = GameTime+2+(Text.Length / 15);
 		MissionDescription = String.Empty;
 
 		if (i > 0){
@@ -349,7 +349,7 @@ public class MissionControl : MonoBehaviour {
 	
 	public void ShowMessage(String Text){
 		MissionDescription = Text;
-		MessageTime = GameTime+(1+(int)Text.Length / 20);
+		MessageTime = GameTime+(1+Text.Length / 20);
 	}
 	
 	public void AddValue(int Value){
@@ -558,7 +558,7 @@ public class MissionControl : MonoBehaviour {
 		// scripts can find this object by it.
 		if (gameObject.name != "_Main") {
 			MissionDescription = gameObject.name;
-			MessageTime = GameTime+(1+(int)MissionDescription.Length / 20);
+			MessageTime = GameTime+(1+MissionDescription.Length / 20);
 			gameObject.name = "_Main";
 		}
 		
