@@ -503,8 +503,6 @@ public class MissionControl : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		TimeSpan ts = DateTime.Now - StartTime;
-		
 		// Game time stops while the menu is open, so pause time does not count against the limit.
 		if (MenuIndex != 1)
 			GameTimeFloat += Time.deltaTime;

@@ -18,7 +18,6 @@ public class TouchControl : MonoBehaviour {
 		if (Input.touches.Length > 0)
 		{
 			RaycastHit hit;
-			hit = new RaycastHit();
 			
 			// Limits each frame to one activation even with several touches.
 			int MissionFinished = 0;

@@ -107,8 +107,6 @@ public class TriggerEnter : MonoBehaviour
 				{
 					if (LastCollider.name == "Collider Base" || LastCollider.tag == "Player" )
 					{
-						GameObject go = GameObject.Find("_Main");
-						
 						Debug.Log("GET NEXT CHECKPOINT");
 						
 						ctrl.OnCheckpoint(Step, Text, Function, RequiresStop);
