@@ -20,7 +20,7 @@ public class TouchControl : MonoBehaviour {
 			RaycastHit hit;
 			
 			// Limits each frame to one activation even with several touches.
-			int MissionFinished = 0;
+			int IsTouchHandled = 0;
 			
 			for (int i = 0; i < Input.touchCount; i++)
 			{
@@ -28,7 +28,7 @@ public class TouchControl : MonoBehaviour {
 				{
 					// Construct a ray from the current touch coordinates
 					Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(i).position);
-					if (MissionFinished == 0)
+					if (IsTouchHandled == 0)
 						if (Physics.Raycast(ray, out hit))
 						{	
 							TimeSpan ts = DateTime.Now - LastTouch;
@@ -38,7 +38,7 @@ public class TouchControl : MonoBehaviour {
 							if ((hit.transform.gameObject == gameObject) && (ts.TotalMilliseconds > 50)){
 								renderer.material.color = Color.white;
 								
-								MissionFinished = 1;
+								IsTouchHandled = 1;
 								LastTouch = DateTime.Now;									
 								
 								hit.transform.gameObject.SendMessage("OnMouseDown");
