@@ -555,8 +555,7 @@ public class MissionControl : MonoBehaviour {
 		// A name other than _Main is shown as a message once, then the name is reset so other
 		// scripts can find this object by it.
 		if (gameObject.name != "_Main") {
-			MissionDescription = gameObject.name;
-			MessageTime = GameTime+(1+MissionDescription.Length / 20);
+			ShowMessage(gameObject.name);
 			gameObject.name = "_Main";
 		}
 		
